@@ -1,9 +1,60 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
 using System.Windows.Forms;
 
 namespace CustomControls
 {
+    /// <summary>
+    /// Reads a DataTable, a table of a DataSet or an IList of objects into rows of values, one
+    /// value per column, each row kept with the item it came from.
+    /// </summary>
+    internal class DataSourceManager
+    {
+        public List<string> Columns = new List<string>();
+        public ArrayList Rows = new ArrayList();
+
+        public DataSourceManager(object dataSource, string dataMember)
+        {
+            if (dataSource is DataSet)
+                dataSource = ((DataSet)dataSource).Tables[dataMember];
+            if (dataSource is DataTable)
+            {
+                DataTable table = (DataTable)dataSource;
+                foreach (DataColumn c in table.Columns)
+                    Columns.Add(c.ColumnName);
+                foreach (DataRow r in table.Rows)
+                {
+                    DataSourceRow row = new DataSourceRow(this, r);
+                    foreach (object v in r.ItemArray)
+                        row.Add(v);
+                    Rows.Add(row);
+                }
+            }
+            else
+            {
+                IList list = (IList)dataSource;
+                if (list.Count == 0) return;
+                PropertyDescriptorCollection props = TypeDescriptor.GetProperties(list[0]);
+                foreach (PropertyDescriptor p in props)
+                    Columns.Add(p.Name);
+                foreach (object item in list)
+                {
+                    DataSourceRow row = new DataSourceRow(this, item);
+                    foreach (PropertyDescriptor p in props)
+                        row.Add(p.GetValue(item));
+                    Rows.Add(row);
+                }
+            }
+        }
+
+        public void Sort(IComparer comparer)
+        {
+            Rows.Sort(new DataSourceRowComparer(comparer));
+        }
+    }
+
     /// <summary>
     /// Orders DataSourceRow objects by passing their bound items to the wrapped comparer.
     /// </summary>
