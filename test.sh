@@ -14,7 +14,7 @@ fi
 
 service mariadb start >/dev/null
 mariadb -e "DROP DATABASE IF EXISTS dorsario;
-    CREATE DATABASE dorsario CHARACTER SET utf8mb4 COLLATE utf8mb4_unicode_ci;
+    CREATE DATABASE dorsario CHARACTER SET utf8mb4;
     CREATE USER IF NOT EXISTS 'dorsario'@'localhost' IDENTIFIED BY 'dorsario';
     GRANT ALL ON dorsario.* TO 'dorsario'@'localhost';"
 if [ -f 001_DorsaRioData/sql/dorsario.sql ]; then

@@ -596,8 +596,7 @@ namespace DorsaRio.Data
             }
         }
         /// <summary>
-        /// Builds p_IDKhoaHoc from kh but leaves it out of the call, so the course passed in is not
-        /// sent to thisinh_update_KhoaHoc.
+        /// Same as Update(ThiSinh), and also moves the candidate's enrolment to the course kh.
         /// </summary>
         public static int Update(ThiSinh thisinh, KhoaHoc kh)
         {
@@ -626,7 +625,7 @@ namespace DorsaRio.Data
                     int nUpdate = cm.ExecuteNonQuery(strSql, CommandType.StoredProcedure,
                                           p_IDThiSinh, p_HoTen, p_GioiTinh, p_MaDK, p_MaKySH, p_NgaySinh,
                                           p_SoCMT, p_DiaChi, p_QuocTich, p_VanHoa, p_SucKhoe, p_GplxDaCo,
-                                          p_ThamNien, p_SoKm, p_GhiChu, p_Anh);
+                                          p_ThamNien, p_SoKm, p_GhiChu, p_Anh, p_IDKhoaHoc);
                     if (nUpdate == 0) ErrorMsg = "Lỗi cập nhật thông tin Ảnh thí sinh!";
                     return nUpdate;
                 }

@@ -18,6 +18,14 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
+        public void QDataEnumsBuildIntoTheirOwnAssembly()
+        {
+            Assert.Equal("DorsaRio.QData", typeof(QData.ENhomCauHoi).Assembly.GetName().Name);
+            Assert.Equal(5, (int)(QData.ECauDung.Cau1 | QData.ECauDung.Cau3));
+            Assert.Equal(6, (int)QData.ENhomCauHoi.SaHinh);
+        }
+
+        [Fact]
         public void PasswordBoxShowsTextWhileIconHeld()
         {
             PasswordBox box = new PasswordBox { Text = "bí mật" };
