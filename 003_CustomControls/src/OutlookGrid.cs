@@ -16,6 +16,12 @@ namespace CustomControls
         private DataSourceManager dataSource;
         private OutlookgGridDefaultGroup groupTemplate = new OutlookgGridDefaultGroup();
 
+        public OutlookGrid()
+        {
+            // Rows come from the bound source only.
+            AllowUserToAddRows = false;
+        }
+
         public OutlookgGridDefaultGroup GroupTemplate
         {
             get { return groupTemplate; }
