@@ -386,7 +386,8 @@ namespace CustomControls
         {
             if (this.IsHandleCreated)
             {
-                this.Invoke(new MethodInvoker(() =>
+                // Queued like the other Update methods, so it runs after them.
+                this.BeginInvoke(new MethodInvoker(() =>
                 {
                     // The summary is read from the controls' state, not from the fields.
                     lblBackup.Text = this.Text;

@@ -588,9 +588,7 @@ namespace CustomControls
                 throw new Exception("DataGridView or DataTable is null.");
             foreach (int i in columnsId)
             {
-                // Indexes are checked against the column count inclusively, so an index equal to
-                // Columns.Count gets past this check.
-                if (i < 0 || i > DataTable.Columns.Count) throw new Exception("Invalid column index.");
+                if (i < 0 || i >= DataTable.Columns.Count) throw new Exception("Invalid column index.");
             }
             // If the box is empty or only shows its placeholder, the full table is shown again.
             if (TextValue == "")

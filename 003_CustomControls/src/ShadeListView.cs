@@ -66,6 +66,8 @@ namespace CustomControls
     {
       //Have to use a counter we Items don't contain a reference to their index
       int index = 0;
+      // No row repaints while the colours change; EndUpdate repaints the list once.
+      BeginUpdate();
 
       foreach (ListViewItem lvItem in Items)
       {
@@ -77,10 +79,8 @@ namespace CustomControls
           // Lets the subitems share the row's shaded background.
           lvItem.UseItemStyleForSubItems = true;
         }
-
-        //Easy way to force the painting
-        Items.Add(lvItem);
       }
+      EndUpdate();
     }
     #endregion
 
