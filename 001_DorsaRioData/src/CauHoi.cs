@@ -54,6 +54,12 @@ namespace DorsaRio.Data
             get { return ghiChu; }
             set { ghiChu = value; }
         }
+        private static String errorMsg;
+        public static String ErrorMsg
+        {
+            get { return errorMsg; }
+            set { errorMsg = value; }
+        }
         private object tag = null;
         public object Tag
         {
@@ -115,10 +121,11 @@ namespace DorsaRio.Data
                     }
                     return 0;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // An error also returns 0, which looks the same as an exam type with no
-                    // questions.
+                    // An error also returns 0, like an exam type with no questions; its message
+                    // goes into ErrorMsg.
+                    ErrorMsg = ex.Message;
                     return 0;
                 }
             }
@@ -147,9 +154,8 @@ namespace DorsaRio.Data
                         cauhoi.LoaiDeThi = loaidethi;
                         cauhoi.ID = Convert.ToInt32(item["ID"]);
                         cauhoi.STT = Convert.ToInt32(item["STT"]);
-                        // A direct cast, so a NULL image column throws, and that throw is caught
-                        // below, so the whole question comes back as null.
-                        cauhoi.Anh = (byte[])item["Anh"];
+                        // A question saved without an image keeps Anh null.
+                        if (item["Anh"] != DBNull.Value) cauhoi.Anh = (byte[])item["Anh"];
                         cauhoi.SoCauHoi = Convert.ToInt32(item["SoCauHoi"]);
                         cauhoi.CauDung = Convert.ToInt32(item["CauDung"]);
                         cauhoi.GhiChu = item["GhiChu"].ToString();
@@ -188,18 +194,20 @@ namespace DorsaRio.Data
                         cauhoi.LoaiDeThi = loaidethi;
                         cauhoi.ID = Convert.ToInt32(item["ID"]);
                         cauhoi.STT = Convert.ToInt32(item["STT"]);
-                        cauhoi.Anh = (byte[])item["Anh"];
+                        if (item["Anh"] != DBNull.Value) cauhoi.Anh = (byte[])item["Anh"];
                         cauhoi.SoCauHoi = Convert.ToInt32(item["SoCauHoi"]);
                         cauhoi.CauDung = Convert.ToInt32(item["CauDung"]);
                         cauhoi.GhiChu = item["GhiChu"].ToString();
                         kq.Add(cauhoi);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ErrorMsg = ex.Message;
                 }
             }
-            // Never null; an empty list means no questions were found or the read failed.
+            // Never null; an empty list means no questions were found or the read failed, and
+            // a failed read leaves its error in ErrorMsg.
             return kq;
         }
 

@@ -47,6 +47,13 @@ namespace DorsaRio.Data
             get { return _CauHoiMax; }
             set { _CauHoiMax = value; }
         }
+
+        private static string _ErrorMsg;
+        public static string ErrorMsg
+        {
+            get { return _ErrorMsg; }
+            set { _ErrorMsg = value; }
+        }
         #endregion
 
         #region Khoi tao
@@ -95,6 +102,7 @@ namespace DorsaRio.Data
                 }
                 catch (Exception ex)
                 {
+                    ErrorMsg = ex.Message;
                 }
                 return lst;
             }

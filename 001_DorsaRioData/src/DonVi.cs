@@ -17,8 +17,8 @@ namespace DorsaRio.Data
         private string _TenDonVi;
 
         /// <summary>
-        /// Shared by every caller; only GetList writes it, and it is overwritten, not appended, so
-        /// it holds the last list error only.
+        /// Shared by every caller; only GetList writes it: cleared when a list call starts and set
+        /// when it fails, so it holds the error of the last list call only.
         /// </summary>
         private static string _ErrorMsg;
 
@@ -127,6 +127,7 @@ namespace DorsaRio.Data
         public static List<DonVi> GetList()
         {
             List<DonVi> ret = new List<DonVi>();
+            ErrorMsg = "";
             using (ConnectMySQL oCnn = new ConnectMySQL())
             {
                 string _spName = "donvi_getlist";

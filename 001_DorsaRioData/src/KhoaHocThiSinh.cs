@@ -210,15 +210,16 @@ namespace DorsaRio.Data
                         khts.ID = Convert.ToInt32(r["ID"]);
                         khts.KhoaHoc = khoahoc;
                         ThiSinh ts = new ThiSinh();
-                        // The cast throws when Anh is DBNull. Because the catch below is empty,
-                        // the list then stops at that row and ErrorMsg is left unchanged.
-                        ts.Anh = (byte[])r["Anh"];
+                        // A candidate without a photo keeps Anh null; a failed call appends its
+                        // message to ErrorMsg.
+                        if (r["Anh"] != DBNull.Value) ts.Anh = (byte[])r["Anh"];
                         khts.ThiSinh = ts;
                         ds.Add(khts);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ErrorMsg += ex.Message;
                 }
             }
             return ds;
@@ -467,7 +468,7 @@ namespace DorsaRio.Data
             using (ConnectMySQL ms = new ConnectMySQL())
             {
                 // The result is the number of rows the procedure returns, not a value read from
-                // them. A failed call also gives 0, the same as a course with no rows.
+                // them. A failed call also gives 0, with its message in ErrorMsg.
                 String strSQL = "sobaodanh_max";
                 MySqlParameter p_IDKhoaHoc = new MySqlParameter("p_IDKhoaHoc", idKhoaHoc);
                 try
@@ -479,8 +480,9 @@ namespace DorsaRio.Data
                     }
                     return 0;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ErrorMsg = ex.Message;
                     return 0;
                 }
             }
@@ -512,8 +514,7 @@ namespace DorsaRio.Data
                 MySqlParameter p_UpdateTime = new MySqlParameter("p_UpdateTime", khts.UpdateTime);
                 MySqlParameter p_GhiChu = new MySqlParameter("p_GhiChu", khts.GhiChu);
                 
-				// A failure returns false without touching ErrorMsg, so it looks the same as an
-				// update that matched no row.
+				// A failure returns false with its message in ErrorMsg.
 				try
 				{
                     int i = ms.ExecuteNonQuery(strSQL, CommandType.StoredProcedure, new MySqlParameter[] {
@@ -534,8 +535,9 @@ namespace DorsaRio.Data
                     });
 					return (i > 0);
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					ErrorMsg = ex.Message;
 					return false;
 				}
 			}

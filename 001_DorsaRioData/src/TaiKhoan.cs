@@ -135,8 +135,9 @@ namespace DorsaRio.Data
 					}
 					return list;
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					ErrorMsg = ex.Message;
 					return list;
 				}
 			}

@@ -441,8 +441,9 @@ namespace DorsaRio.Data
                         lstthisinh.Add(thisinh);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ErrorMsg = ex.Message;
                 }
             }
             return lstthisinh;

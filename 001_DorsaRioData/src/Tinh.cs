@@ -13,9 +13,11 @@ namespace DorsaRio.Data
     {
         private string _IDTinh;
         private string _TenTinh;
+        private static string _ErrorMsg;
 
         public string IDTinh { get { return _IDTinh; } set { _IDTinh = value; } }
         public string TenTinh { get { return _TenTinh; } set { _TenTinh = value; } }
+        public static string ErrorMsg { get { return _ErrorMsg; } set { _ErrorMsg = value; } }
 
         // Extentions
         public override string ToString()
@@ -30,12 +32,13 @@ namespace DorsaRio.Data
             this.TenTinh = "";
         }
         /// <summary>
-        /// Errors are swallowed with no message kept anywhere, so an empty list may mean either no
-        /// provinces or a failed query.
+        /// An empty list may mean either no provinces or a failed query; ErrorMsg is cleared when
+        /// the call starts and holds the error when it fails.
         /// </summary>
         public static List<Tinh> GetList()
         {
             List<Tinh> ret = new List<Tinh>();
+            ErrorMsg = "";
             using (ConnectMySQL oCnn = new ConnectMySQL())
             {
                 string _spName = "tinh_getlist";
@@ -52,7 +55,7 @@ namespace DorsaRio.Data
                         ret.Add(tinh);
                     }
                 }
-                catch (Exception) { }
+                catch (Exception ex) { ErrorMsg = ex.Message; }
             }
 
             return ret;

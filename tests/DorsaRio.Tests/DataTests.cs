@@ -293,6 +293,9 @@ namespace DorsaRio.Tests
                 ThiSinh.ErrorMsg = null;
                 Assert.Null(ThiSinh.Get(1));
                 Assert.False(string.IsNullOrWhiteSpace(ThiSinh.ErrorMsg));
+                KhoaHocThiSinh.ErrorMsg = null;
+                Assert.Empty(KhoaHocThiSinh.GetListImage(new KhoaHoc(), 0));
+                Assert.False(string.IsNullOrEmpty(KhoaHocThiSinh.ErrorMsg));
             }
             finally
             {

@@ -12,9 +12,9 @@ namespace MySql.Data.MySqlClient
 	
 		public ConnectMySQL()
 		{
+			cnn = new MySqlConnection(ConnectionString);
 			try
 			{
-				cnn = new MySqlConnection(ConnectionString);
 				cnn.Open();
 				cnn.Close();
 			}
