@@ -217,7 +217,8 @@ namespace CustomControls
         {
             // Rebuilding replaces every box with an unticked one, so changing NumberOfCheckboxes
             // resets Value to 0.
-            Controls.Clear();
+            // Disposing a box also takes it out of Controls.
+            while (Controls.Count > 0) Controls[0].Dispose();
             CheckBox chk;
             for (int i = 0; i < numberofcheckboxes; i++)
             {

@@ -175,14 +175,15 @@ namespace CustomControls {
             Pen dashpen = new Pen(this.lineDashColor);
             dashpen.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
             dashpen.DashPattern = new float[] { 3f, 3f };
+            Font font = new Font(fontName, fontSize);
+            Font axisFont = new Font("System", 6.5f);
 
-            // The axis name is measured with the tick font but drawn with a different font. It
-            // goes at the top-left outside the left axis and again at the top-right outside the
-            // right axis.
-            SizeF size = g.MeasureString(axisName, new Font(fontName, fontSize));
-            g.DrawString(axisName, new Font("System", 6.5f),
+            // The axis name is measured and drawn with its own font. It goes at the top-left
+            // outside the left axis and again at the top-right outside the right axis.
+            SizeF size = g.MeasureString(axisName, axisFont);
+            g.DrawString(axisName, axisFont,
             brush, new PointF(marginLeft - offsetFromAxis - size.Width, 3f));
-            g.DrawString(axisName, new Font("System", 6.5f), brush,
+            g.DrawString(axisName, axisFont, brush,
             new PointF(panelMain.Width - marginRight + offsetFromAxis, 3f));
 
             if (this.ticksY != null) {
@@ -199,12 +200,12 @@ namespace CustomControls {
                     (ticksY.Length - 1)), new PointF(panelMain.Width - marginRight + offsetFromAxis / 2,
                     panelMain.Height - marginBottom - i * (panelMain.Height - marginTop - marginBottom) /
                     (ticksY.Length - 1)));
-                    size = g.MeasureString(ticksY[i], new Font(fontName, fontSize));
-                    g.DrawString(ticksY[i], new Font(fontName, fontSize), brush, new PointF(
+                    size = g.MeasureString(ticksY[i], font);
+                    g.DrawString(ticksY[i], font, brush, new PointF(
                     marginLeft - size.Width - offsetFromAxis, panelMain.Height - marginBottom -
                     i * (panelMain.Height - marginTop - marginBottom) / (ticksY.Length - 1) -
                     size.Height / 2));
-                    g.DrawString(ticksY[i], new Font(fontName, fontSize), brush, new PointF(
+                    g.DrawString(ticksY[i], font, brush, new PointF(
                     panelMain.Width - marginRight + offsetFromAxis + 1f, panelMain.Height -
                     marginBottom - i * (panelMain.Height - marginTop - marginBottom) /
                     (ticksY.Length - 1) - size.Height / 2));
@@ -222,6 +223,8 @@ namespace CustomControls {
             }
 
             // X ticks and their labels use the axis colour, while Y labels use the text colour.
+            brush.Dispose();
+            pen.Dispose();
             brush = new SolidBrush(this.axisColor);
             pen = new Pen(this.axisColor);
 
@@ -231,8 +234,8 @@ namespace CustomControls {
                         (ticksX.Length - 1) + marginLeft, panelMain.Height - marginBottom - 1),
                         new PointF(i * (panelMain.Width - marginLeft - marginRight) /
                         (ticksX.Length - 1) + marginLeft, panelMain.Height - marginBottom + 1));
-                    size = g.MeasureString(ticksX[i], new Font(fontName, fontSize));
-                    g.DrawString(ticksX[i], new Font(fontName, fontSize), brush, new PointF(i *
+                    size = g.MeasureString(ticksX[i], font);
+                    g.DrawString(ticksX[i], font, brush, new PointF(i *
                         (panelMain.Width - marginLeft - marginRight) / (ticksX.Length - 1) +
                         marginLeft - size.Width / 2, panelMain.Height - marginBottom + offsetFromAxis));
 
@@ -250,6 +253,8 @@ namespace CustomControls {
             pen.Dispose();
             dashpen.Dispose();
             brush.Dispose();
+            font.Dispose();
+            axisFont.Dispose();
         }
 
         /// <summary>
@@ -261,9 +266,12 @@ namespace CustomControls {
             graphic.FillPolygon(brush, new PointF[] {   new PointF(point.X, point.Y - 2),
                         new PointF(point.X - 4, point.Y - 2 - 4),
                         new PointF(point.X + 4,point.Y - 2 - 4)});
-            SizeF size = graphic.MeasureString(value.ToString(), new Font(fontName, fontSize));
-            graphic.DrawString(value.ToString(), new Font(fontName, fontSize), brush, new PointF(
+            Font font = new Font(fontName, fontSize);
+            SizeF size = graphic.MeasureString(value.ToString(), font);
+            graphic.DrawString(value.ToString(), font, brush, new PointF(
                 point.X - size.Width / 2, point.Y - 4 - 8 - size.Height / 2));
+            font.Dispose();
+            brush.Dispose();
         }
 
         private void DrawLines(PaintEventArgs e) {

@@ -62,12 +62,13 @@ namespace CustomControls
         {
             // The fill starts at Y 0 and stops one pixel short on the right and bottom, leaving a
             // gap between adjacent headers.
-            e.Graphics.FillRectangle(
-                new SolidBrush(Color.FromArgb(120, 120, 120)),
-                e.Bounds.X,
-                0,
-                e.Bounds.Width - 1,
-                e.Bounds.Height - 1);
+            using (SolidBrush b1 = new SolidBrush(Color.FromArgb(120, 120, 120)))
+                e.Graphics.FillRectangle(
+                    b1,
+                    e.Bounds.X,
+                    0,
+                    e.Bounds.Width - 1,
+                    e.Bounds.Height - 1);
 
             SizeF sf = e.Graphics.MeasureString(e.Header.Text, Font);
 

@@ -201,6 +201,10 @@ namespace CustomControls
                               lastActionTime.Day,
                               time.Hours,
                               time.Minutes, time.Seconds).AddHours(every);
+                // A last run later that day moves on by whole periods to the first time after it:
+                // last run 14:00 gives 14:15.
+                if (next <= lastActionTime)
+                    next = next.AddHours(every * Math.Floor((lastActionTime - next).TotalHours / every + 1));
             }
             else if (recurrence == RecurrenceEnum.Daily)
             {
@@ -269,8 +273,9 @@ namespace CustomControls
                     // No chosen day falls later in the week, so go back to the first chosen day
                     // and jump a whole period. Example: Mon and Wed chosen, last run Friday (5):
                     // subDay 5-1=4, adds 7-4=3 days to reach Monday. With every 2 it adds 10 days.
+                    // Only Sunday chosen and last run on a Sunday: subDay 0, a whole period.
                     if (lastActionTime.DayOfWeek == DayOfWeek.Sunday)
-                        subDay = 7 - (int)nextDayOfWeek;
+                        subDay = (7 - (int)nextDayOfWeek) % 7;
                     else
                         subDay = lastActionTime.DayOfWeek - nextDayOfWeek;
                     next = new DateTime((lastActionTime.Year),

@@ -532,7 +532,8 @@ namespace CustomControls
             {
                 foreach (DataGridViewRow dr in DataGridView.Rows)
                 {
-                    dr.Tag = Tags[dr.Index];
+                    // The grid's new-row placeholder has no tag.
+                    if (!dr.IsNewRow) dr.Tag = Tags[dr.Index];
                 }
             }
             OnBindedData(EventArgs.Empty);
@@ -683,7 +684,7 @@ namespace CustomControls
                 // of its original row.
                 if (Tags.Length == DataTable.Rows.Count)
                 {
-                    for (int i = 0; i < DataGridView.RowCount; i++)
+                    for (int i = 0; i < listIndexes.Count; i++)
                     {
                         DataGridView.Rows[i].Tag = Tags[listIndexes[i]];
                     }

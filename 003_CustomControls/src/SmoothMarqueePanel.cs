@@ -20,7 +20,8 @@ namespace CustomControls
                 this.position = 0;
                 // The width is measured once here, with the current Font. A later font change does
                 // not update it.
-                this.textLength = (int)(this.CreateGraphics().MeasureString(this.text, this.Font).Width);
+                using (System.Drawing.Graphics g = this.CreateGraphics())
+                    this.textLength = (int)(g.MeasureString(this.text, this.Font).Width);
                 // The repaint is only queued when a window handle exists.
                 if (this.IsHandleCreated)
                     this.BeginInvoke((MethodInvoker)(() =>
@@ -107,6 +108,13 @@ namespace CustomControls
             this.delay = 0;
             this.position = 0;
             this.Invalidate();
+        }
+
+        protected override void Dispose(bool disposing) {
+            // The timer stops ticking with the panel.
+            if (disposing)
+                this.timer.Dispose();
+            base.Dispose(disposing);
         }
     }
 }

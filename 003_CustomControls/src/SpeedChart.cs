@@ -132,6 +132,7 @@ namespace CustomControls
                 using (var pen = new Pen(this.textColor))
                 {
                     using (var axisPen = new Pen(this.axisColor))
+                    using (var font = new Font(fontName, fontSize))
                     {
                         SizeF realSize;
                         // draw ticks y
@@ -139,12 +140,12 @@ namespace CustomControls
                         {
                             for (int i = 0; i < this.ticksY.Length; i++)
                             {
-                                realSize = g.MeasureString(this.ticksY[i], new Font(fontName, fontSize));
+                                realSize = g.MeasureString(this.ticksY[i], font);
                                 // Labels are spread evenly from the bottom margin up to the top
                                 // margin, with label 0 at the bottom. Each label is right-aligned
                                 // just left of the axis and vertically centred on its tick. Fewer
                                 // than two labels give a zero divisor here.
-                                g.DrawString(this.ticksY[i], new Font(fontName, fontSize), myBrush, new PointF(this.marginLeft - realSize.Width - offsetFromAxis, this.Height - this.marginBottom - i * (this.Height - this.marginTop - this.marginBottom) / (ticksY.Length - 1) - realSize.Height / 2));
+                                g.DrawString(this.ticksY[i], font, myBrush, new PointF(this.marginLeft - realSize.Width - offsetFromAxis, this.Height - this.marginBottom - i * (this.Height - this.marginTop - this.marginBottom) / (ticksY.Length - 1) - realSize.Height / 2));
                                 // No gridline is drawn for the first label because it lies on the
                                 // x axis.
                                 if (i != 0)
@@ -162,8 +163,8 @@ namespace CustomControls
                                 // A short 2-pixel tick mark straddles the x axis at each evenly
                                 // spaced label position, from the left margin to the right margin.
                                 g.DrawLine(pen, new PointF(i * (this.Width - this.marginLeft - this.marginRight) / (this.ticksX.Length - 1) + this.MarginLeft, this.Height - this.marginBottom -1), new PointF((float)(i * (this.Width - this.marginLeft - this.marginRight) / (this.ticksX.Length - 1) + this.MarginLeft), this.Height - this.marginBottom +1));
-                                realSize = g.MeasureString(this.ticksX[i], new Font(fontName, fontSize));
-                                g.DrawString(this.ticksX[i], new Font(fontName, fontSize), myBrush, new PointF(i * (this.Width - this.marginLeft - this.marginRight) / (this.ticksX.Length - 1) + this.MarginLeft - realSize.Width / 2, this.Height - this.marginBottom + offsetFromAxis));
+                                realSize = g.MeasureString(this.ticksX[i], font);
+                                g.DrawString(this.ticksX[i], font, myBrush, new PointF(i * (this.Width - this.marginLeft - this.marginRight) / (this.ticksX.Length - 1) + this.MarginLeft - realSize.Width / 2, this.Height - this.marginBottom + offsetFromAxis));
 
                                 // The first and last positions coincide with the vertical border
                                 // lines, so no gridline is drawn there.
@@ -186,6 +187,7 @@ namespace CustomControls
         private void MarkMaxPoint(Graphics graphic, Color color, PointF point, float value)
         {
             using (SolidBrush brush = new SolidBrush(color))
+            using (var font = new Font(fontName, fontSize))
             {
                 graphic.FillPolygon(brush, new PointF[]{
                     new PointF(point.X,point.Y - 2),
@@ -193,9 +195,9 @@ namespace CustomControls
                     new PointF(point.X+4,point.Y-2-4)
                 });
                 // draw text
-                var realSize = graphic.MeasureString(value.ToString(), new Font(fontName, fontSize));
+                var realSize = graphic.MeasureString(value.ToString(), font);
                 // The value text is centred above the downward triangle drawn just over the point.
-                graphic.DrawString(value.ToString(), new Font(fontName, fontSize), brush, new PointF(point.X - realSize.Width / 2, point.Y - 4 - 8 - realSize.Height / 2));
+                graphic.DrawString(value.ToString(), font, brush, new PointF(point.X - realSize.Width / 2, point.Y - 4 - 8 - realSize.Height / 2));
 
             }
         }

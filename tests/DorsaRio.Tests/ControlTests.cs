@@ -152,6 +152,14 @@ namespace DorsaRio.Tests
                 box.Search();
                 Assert.Equal(3, grid.Rows.Count);
                 Assert.Equal("Tên", grid.Columns[1].HeaderText);
+
+                // The grid's new-row placeholder gets no tag.
+                grid.AllowUserToAddRows = true;
+                box.BindData();
+                Assert.Equal("t2", grid.Rows[2].Tag);
+                box.TextValue = "h";
+                box.Search();
+                Assert.Equal("t2", grid.Rows[1].Tag);
             }
         }
 
@@ -423,6 +431,7 @@ namespace DorsaRio.Tests
             DateTime monday = new DateTime(2025, 1, 6, 10, 0, 0);
             ra.Recurrence = RecurrenceAction.RecurrenceEnum.Hourly;
             Assert.Equal(new DateTime(2025, 1, 6, 11, 15, 0), ra.NextActionTime(monday));
+            Assert.Equal(new DateTime(2025, 1, 6, 14, 15, 0), ra.NextActionTime(new DateTime(2025, 1, 6, 14, 0, 0)));
             ra.Recurrence = RecurrenceAction.RecurrenceEnum.Daily;
             Assert.Equal(new DateTime(2025, 1, 9, 8, 15, 0), ra.NextActionTime(monday));
             ra.Recurrence = RecurrenceAction.RecurrenceEnum.Monthly;
@@ -436,6 +445,7 @@ namespace DorsaRio.Tests
             Assert.Equal(new DateTime(2025, 1, 13, 8, 15, 0), ra.NextActionTime(new DateTime(2025, 1, 10, 9, 0, 0)));
             ra.Weekday = new[] { DayOfWeek.Sunday };
             Assert.Equal(new DateTime(2025, 1, 12, 8, 15, 0), ra.NextActionTime(monday));
+            Assert.Equal(new DateTime(2025, 1, 19, 8, 15, 0), ra.NextActionTime(new DateTime(2025, 1, 12, 9, 0, 0)));
 
             DateTime future = DateTime.Now.AddDays(1);
             Assert.Equal(future, ra.NextActionTime(future));
