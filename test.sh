@@ -17,8 +17,8 @@ mariadb -e "DROP DATABASE IF EXISTS dorsario;
     CREATE DATABASE dorsario CHARACTER SET utf8mb4;
     CREATE USER IF NOT EXISTS 'dorsario'@'localhost' IDENTIFIED BY 'dorsario';
     GRANT ALL ON dorsario.* TO 'dorsario'@'localhost';"
-if [ -f 001_DorsaRioData/sql/dorsario.sql ]; then
-    mariadb dorsario < 001_DorsaRioData/sql/dorsario.sql
+if [ -f DorsaRio.Data/sql/dorsario.sql ]; then
+    mariadb dorsario < DorsaRio.Data/sql/dorsario.sql
 fi
 
 dotnet build DorsaRio.sln -nologo -v q

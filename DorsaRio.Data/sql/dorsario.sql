@@ -1,5 +1,5 @@
 -- The database that DorsaRio.Data calls: the tables, then every stored procedure the classes use.
--- Load into an empty database: mariadb dorsario < 001_DorsaRioData/sql/dorsario.sql
+-- Load into an empty database: mariadb dorsario < DorsaRio.Data/sql/dorsario.sql
 
 CREATE TABLE tinh (
     IDTinh      VARCHAR(50) NOT NULL PRIMARY KEY,
