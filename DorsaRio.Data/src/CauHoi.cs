@@ -12,11 +12,11 @@ namespace DorsaRio.Data
     public class CauHoi
     {
         #region Property
-        private ELoaiDeThi lKDT;
+        private ELoaiDeThi loaiDeThi;
         public ELoaiDeThi LoaiDeThi
         {
-            get { return lKDT; }
-            set { lKDT = value; }
+            get { return loaiDeThi; }
+            set { loaiDeThi = value; }
         }
         private Int32 iD;
         public Int32 ID

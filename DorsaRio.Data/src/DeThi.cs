@@ -78,13 +78,13 @@ namespace DorsaRio.Data
 
             using (ConnectMySQL conn = new ConnectMySQL())
             {
-                string StorKey = "dethi_getlist";
+                string spName = "dethi_getlist";
                 MySqlParameter p_LoaiDeThi = new MySqlParameter("p_LoaiDeThi", MySqlDbType.Int32);
                 p_LoaiDeThi.Value = (int)loaidethi;
 
                 try
                 {
-                    DataTable dtb = conn.GetDataTable(StorKey, CommandType.StoredProcedure, p_LoaiDeThi);
+                    DataTable dtb = conn.GetDataTable(spName, CommandType.StoredProcedure, p_LoaiDeThi);
                     foreach (DataRow dr in dtb.Rows)
                     {
                         // LoaiDeThi comes from the argument rather than the row, so every item
@@ -113,7 +113,7 @@ namespace DorsaRio.Data
         {
             using (ConnectMySQL conn = new ConnectMySQL())
             {
-                string StorKey = "dethi_add";
+                string spName = "dethi_add";
                 MySqlParameter p_LoaiDeThi = new MySqlParameter("p_LoaiDeThi", MySqlDbType.Int32);
                 p_LoaiDeThi.Value = (int)dethi.LoaiDeThi;
                 MySqlParameter p_ID = new MySqlParameter("p_ID", MySqlDbType.Int32);
@@ -124,7 +124,7 @@ namespace DorsaRio.Data
 
                 try
                 {
-                    int kq = conn.ExecuteNonQuery(StorKey, CommandType.StoredProcedure, p_LoaiDeThi, p_ID, p_SLCauHoi, p_CauHoiMin, p_CauHoiMax);
+                    int kq = conn.ExecuteNonQuery(spName, CommandType.StoredProcedure, p_LoaiDeThi, p_ID, p_SLCauHoi, p_CauHoiMin, p_CauHoiMax);
                     // p_ID is output-only and is filled by dethi_add, so the new ID is copied back
                     // onto the caller's object only after the call returns.
                     dethi.ID = Convert.ToInt32(p_ID.Value);
@@ -148,7 +148,7 @@ namespace DorsaRio.Data
             {
                 // The exam type is not sent on update, so changing LoaiDeThi on an existing object
                 // has no effect here.
-                string StorKey = "dethi_update";
+                string spName = "dethi_update";
                 // p_ID is built from the int value, so it is an input parameter and reading it
                 // back below gives the same ID that was sent.
                 MySqlParameter p_ID = new MySqlParameter("p_ID", dethi.ID);
@@ -157,7 +157,7 @@ namespace DorsaRio.Data
                 MySqlParameter p_CauHoiMax = new MySqlParameter("p_CauHoiMax", dethi.CauHoiMax);
                 try
                 {
-                    int kq = conn.ExecuteNonQuery(StorKey, CommandType.StoredProcedure, p_ID, p_SLCauHoi, p_CauHoiMin, p_CauHoiMax);
+                    int kq = conn.ExecuteNonQuery(spName, CommandType.StoredProcedure, p_ID, p_SLCauHoi, p_CauHoiMin, p_CauHoiMax);
                     dethi.ID = Convert.ToInt32(p_ID.Value);
                     return (kq > 0);
                 }
@@ -173,11 +173,11 @@ namespace DorsaRio.Data
         {
             using (ConnectMySQL conn = new ConnectMySQL())
             {
-                string StorKey = "dethi_delete";
+                string spName = "dethi_delete";
                 MySqlParameter p_ID = new MySqlParameter("p_ID", id);
                 try
                 {
-                    int kq = conn.ExecuteNonQuery(StorKey, CommandType.StoredProcedure, p_ID);
+                    int kq = conn.ExecuteNonQuery(spName, CommandType.StoredProcedure, p_ID);
                     // Deleting an ID that does not exist affects no rows and returns false.
                     return (kq > 0);
                 }

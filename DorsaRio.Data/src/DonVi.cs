@@ -153,7 +153,7 @@ namespace DorsaRio.Data
                 }
                 catch (Exception ex)
                 {
-                    ErrorMsg = ex.Message.ToString();
+                    ErrorMsg = ex.Message;
                 }
             }
 

@@ -476,7 +476,7 @@ namespace DorsaRio.Data
                     DataTable dt = ms.GetDataTable(strSQL, CommandType.StoredProcedure, new MySqlParameter[] { p_IDKhoaHoc});
                     if (dt.Rows.Count > 0)
                     {
-                        return Convert.ToInt32(dt.Rows.Count);
+                        return dt.Rows.Count;
                     }
                     return 0;
                 }

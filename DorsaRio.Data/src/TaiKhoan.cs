@@ -69,15 +69,15 @@ namespace DorsaRio.Data
         public static string GetEncryptPassword(string id, string password)
         {
             byte[] hashedPwd = new byte[20];
-            SHA1 shaMadok = new SHA1CryptoServiceProvider();
-            byte[] hash = shaMadok.ComputeHash(System.Text.Encoding.ASCII.GetBytes(id.ToUpper() + ":" + password.ToUpper()));
+            SHA1 sha = new SHA1CryptoServiceProvider();
+            byte[] hash = sha.ComputeHash(System.Text.Encoding.ASCII.GetBytes(id.ToUpper() + ":" + password.ToUpper()));
             for (int i = 0; i < 20; ++i)
             {
                 hashedPwd[19 - i] = hash[i];
             }
-            BigIntegerR cryptedDwd = new BigIntegerR(hashedPwd);
-            shaMadok.Clear();
-            return cryptedDwd.ToHexString();
+            BigIntegerR cryptedPwd = new BigIntegerR(hashedPwd);
+            sha.Clear();
+            return cryptedPwd.ToHexString();
         }
 
 		public static TaiKhoan Get(string id)

@@ -770,20 +770,18 @@ namespace DorsaRio.Data
             }
         }
 
-        public static bool Exists(int id, string MaDK)
+        public static bool Exists(int id, string socmt)
         {
             using (ConnectMySQL cm = new ConnectMySQL())
             {
                 string strSql = "socmt_exists";
-                // The procedure's parameters are p_IDThiSinh and p_SoCMT, so the value given as
-                // MaDK is sent as p_SoCMT.
                 MySqlParameter p_ID = new MySqlParameter("p_IDThiSinh", id);
-                MySqlParameter p_MaDK = new MySqlParameter("p_SoCMT", MaDK);
+                MySqlParameter p_SoCMT = new MySqlParameter("p_SoCMT", socmt);
                 MySqlParameter p_Exists = new MySqlParameter("p_Exists", MySqlDbType.Int32);
                 p_Exists.Direction = ParameterDirection.Output;
                 try
                 {
-                    cm.ExecuteNonQuery(strSql, CommandType.StoredProcedure, p_ID, p_MaDK, p_Exists);
+                    cm.ExecuteNonQuery(strSql, CommandType.StoredProcedure, p_ID, p_SoCMT, p_Exists);
                     // The unboxing cast needs the output to come back as a boxed Int32; a NULL or
                     // other type throws, and the catch returns false.
                     return ((int)p_Exists.Value == 1) ? true : false;

@@ -1,5 +1,3 @@
-using DorsaRio.QData;
-
 namespace DorsaRio.QData
 {
     /// <summary>

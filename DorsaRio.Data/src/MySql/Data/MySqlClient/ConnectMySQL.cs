@@ -1,5 +1,4 @@
 using System.Data;
-using MySql.Data.MySqlClient;
 
 namespace MySql.Data.MySqlClient
 {
