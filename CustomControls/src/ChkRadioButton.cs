@@ -129,14 +129,12 @@ namespace CustomControls
             this.FlatAppearance.BorderColor = Color.FromArgb(242, 71, 67);
             foreach (CheckBox chk in Controls)
             {
-                int j = Convert.ToInt32(chk.Tag);
                 chk.ForeColor = Color.FromArgb(242, 71, 67);
             }
         }
 
         void CheckRadioButton_LostFocus(object sender, EventArgs e)
         {
-            int val = this.Value;
             // The button turns green when at least one box is ticked and returns to its default
             // colour otherwise.
             if (this.Value > 0)
@@ -151,16 +149,15 @@ namespace CustomControls
             this.FlatAppearance.BorderColor = Color.Black;
             foreach (CheckBox chk in Controls)
             {
-                int j = Convert.ToInt32(chk.Tag);
                 chk.ForeColor = Color.Black;
             }
         }
         protected override void OnKeyUp(KeyEventArgs kevent)
         {
             base.OnKeyUp(kevent);
-            // KeyValue 49 to 52 are the top-row digit keys. Digits pick a box by position, but the
-            // box is found by its bit, so key 3 matches Tag 4 and key 4 matches Tag 8.
-            if (kevent.KeyCode == Keys.NumPad1 || kevent.KeyValue == 49)
+            // Digits pick a box by position, but the box is found by its bit, so key 3 matches
+            // Tag 4 and key 4 matches Tag 8.
+            if (kevent.KeyCode == Keys.NumPad1 || kevent.KeyCode == Keys.D1)
             {
                 foreach (CheckBox chk in Controls)
                 {
@@ -171,7 +168,7 @@ namespace CustomControls
                     }
                 }
             }
-            else if ((kevent.KeyCode == Keys.NumPad2 || kevent.KeyValue == 50) && numberofcheckboxes >= 2)
+            else if ((kevent.KeyCode == Keys.NumPad2 || kevent.KeyCode == Keys.D2) && numberofcheckboxes >= 2)
             {
                 foreach (CheckBox chk in Controls)
                 {
@@ -182,7 +179,7 @@ namespace CustomControls
                     }
                 }
             }
-            else if ((kevent.KeyCode == Keys.NumPad3 || kevent.KeyValue == 51) && numberofcheckboxes >= 3)
+            else if ((kevent.KeyCode == Keys.NumPad3 || kevent.KeyCode == Keys.D3) && numberofcheckboxes >= 3)
             {
                 foreach (CheckBox chk in Controls)
                 {
@@ -193,7 +190,7 @@ namespace CustomControls
                     }
                 }
             }
-            else if ((kevent.KeyCode == Keys.NumPad4 || kevent.KeyValue == 52) && numberofcheckboxes == 4)
+            else if ((kevent.KeyCode == Keys.NumPad4 || kevent.KeyCode == Keys.D4) && numberofcheckboxes == 4)
             {
                 foreach (CheckBox chk in Controls)
                 {                    

@@ -214,7 +214,7 @@ namespace CustomControls
         }
         void txtSearch_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == '\r')
             {
                 //avoid Textchange event by Enter key
                 e.Handled = true;

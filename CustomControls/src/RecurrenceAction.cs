@@ -113,8 +113,8 @@ namespace CustomControls
             // at least two words.
             lblEvery.Text = cboRecurrence.Text.Split(' ')[1];
             UpdateMessage();
-            // The weekday strip is only relevant for Weekly (index 2).
-            if (cboRecurrence.SelectedIndex == 2) tsWeekday.Visible = true;
+            // The weekday strip is only relevant for Weekly.
+            if (cboRecurrence.SelectedIndex == (int)RecurrenceEnum.Weekly) tsWeekday.Visible = true;
             else tsWeekday.Visible = false;
             OnRecurrenceChanged(EventArgs.Empty);
         }
@@ -516,11 +516,11 @@ namespace CustomControls
                 string period = cboRecurrence.Text.Split(' ')[1];
                 message += period;
                 // The Hourly summary shows only the minute.
-                if (cboRecurrence.SelectedIndex != 0)
+                if (cboRecurrence.SelectedIndex != (int)RecurrenceEnum.Hourly)
                     message = message + " vào lúc " + dateTimeBackup.Value.ToString("HH:mm");
                 else message = message + " vào phút " + dateTimeBackup.Value.ToString("mm");
 
-                if (cboRecurrence.SelectedIndex == 2)
+                if (cboRecurrence.SelectedIndex == (int)RecurrenceEnum.Weekly)
                 {
                     string cWeekday = "";
 

@@ -162,7 +162,7 @@ namespace CustomControls
                             {
                                 // A short 2-pixel tick mark straddles the x axis at each evenly
                                 // spaced label position, from the left margin to the right margin.
-                                g.DrawLine(pen, new PointF(i * (this.Width - this.marginLeft - this.marginRight) / (this.ticksX.Length - 1) + this.MarginLeft, this.Height - this.marginBottom -1), new PointF((float)(i * (this.Width - this.marginLeft - this.marginRight) / (this.ticksX.Length - 1) + this.MarginLeft), this.Height - this.marginBottom +1));
+                                g.DrawLine(pen, new PointF(i * (this.Width - this.marginLeft - this.marginRight) / (this.ticksX.Length - 1) + this.MarginLeft, this.Height - this.marginBottom -1), new PointF(i * (this.Width - this.marginLeft - this.marginRight) / (this.ticksX.Length - 1) + this.MarginLeft, this.Height - this.marginBottom +1));
                                 realSize = g.MeasureString(this.ticksX[i], font);
                                 g.DrawString(this.ticksX[i], font, myBrush, new PointF(i * (this.Width - this.marginLeft - this.marginRight) / (this.ticksX.Length - 1) + this.MarginLeft - realSize.Width / 2, this.Height - this.marginBottom + offsetFromAxis));
 
