@@ -56,7 +56,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C1_ChkRadioButtonAnswers()
+        public void ChkRadioButtonAnswers()
         {
             ChkRadioButton btn = new ChkRadioButton { CauDung = 5 };
             using (UI.Show(btn))
@@ -89,7 +89,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C2_GridTextBoxPicksRow()
+        public void GridTextBoxPicksRow()
         {
             GridTextBox box = new GridTextBox { DataTable = Cities(), SearchWithRemoveDiacritics = true };
             using (UI.Show(box))
@@ -116,7 +116,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C3_SearchTextBoxSearchesAndTags()
+        public void SearchTextBoxSearchesAndTags()
         {
             DataGridView grid = new DataGridView { AllowUserToAddRows = false };
             SearchTextBox box = new SearchTextBox { DataGridView = grid, DataTable = Cities(), Tags = new object[] { "t0", "t1", "t2" } };
@@ -164,7 +164,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C3_SearchTextBoxIconsRaiseEvents()
+        public void SearchTextBoxIconsRaiseEvents()
         {
             Bitmap searchIcon = new Bitmap(8, 8), clearIcon = new Bitmap(8, 8);
             SearchTextBox box = new SearchTextBox { SearchIcon = searchIcon, ClearIcon = clearIcon, SearchText = "Tìm" };
@@ -189,7 +189,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C4_ToolStripSearchTextBoxHint()
+        public void ToolStripSearchTextBoxHint()
         {
             ToolStripSearchTextBox box = new ToolStripSearchTextBox { SearchText = "Tìm kiếm" };
             ToolStrip strip = new ToolStrip();
@@ -228,7 +228,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C6_GroupDataGridViewGroupsAndSums()
+        public void GroupDataGridViewGroupsAndSums()
         {
             GroupGrid grid = new GroupGrid { AllowUserToAddRows = false, SumRowForeColor = Color.Red, SumRowBackColor = Color.Yellow };
             grid.Columns.Add("Nhom", "Nhóm");
@@ -256,7 +256,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C6_GroupDataGridViewSortRule()
+        public void GroupDataGridViewSortRule()
         {
             GroupGrid grid = new GroupGrid { AllowUserToAddRows = false };
             grid.Columns.Add("Nhom", "Nhóm");
@@ -279,7 +279,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C8_LineChartDrawsAxesGridAndPeak()
+        public void LineChartDrawsAxesGridAndPeak()
         {
             LineChart chart = new LineChart { Size = new Size(430, 189), TicksY = new[] { "0", "50", "100" }, TicksX = new[] { "0", "50", "100" },
                 LineColors = new[] { Color.Red, Color.Lime }, MarkMaxValue = true };
@@ -299,7 +299,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C9_SpeedChartDrawsLastSeconds()
+        public void SpeedChartDrawsLastSeconds()
         {
             SpeedChart chart = new SpeedChart { Size = new Size(200, 110), MaxX = 60, MaxY = 100 };
             DateTime now = DateTime.Now;
@@ -321,7 +321,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C10_ListViewODDrawsItsParts()
+        public void ListViewODDrawsItsParts()
         {
             ListViewOD list = new ListViewOD { View = View.Details, CheckBoxes = true };
             list.Columns.Add("Tên", 100);
@@ -364,7 +364,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C11_ShadeListViewEventsAndShade()
+        public void ShadeListViewEventsAndShade()
         {
             ShadeListView list = new ShadeListView { View = View.Details };
             List<string> seen = new List<string>();
@@ -387,7 +387,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C12_NumericEditBoxClamps()
+        public void NumericEditBoxClamps()
         {
             NumericEditBox box = new NumericEditBox { Minimum = 0, Maximum = 100 };
             using (UI.Show(box))
@@ -403,7 +403,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C13_RecurrenceActionSummaryAfterLoad()
+        public void RecurrenceActionSummaryAfterLoad()
         {
             RecurrenceAction ra = new RecurrenceAction { Recurrence = RecurrenceAction.RecurrenceEnum.Weekly, Every = 2,
                 Weekday = new[] { DayOfWeek.Monday, DayOfWeek.Wednesday }, Time = new TimeSpan(8, 30, 0) };
@@ -425,7 +425,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C13_RecurrenceActionNextTime()
+        public void RecurrenceActionNextTime()
         {
             RecurrenceAction ra = new RecurrenceAction { Time = new TimeSpan(8, 15, 0), Every = 3 };
             DateTime monday = new DateTime(2025, 1, 6, 10, 0, 0);
@@ -455,7 +455,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C14_SmoothMarqueePanelScrollsWideText()
+        public void SmoothMarqueePanelScrollsWideText()
         {
             SmoothMarqueePanel panel = new SmoothMarqueePanel { Size = new Size(80, 20), ForeColor = Color.Black, BackColor = Color.White };
             using (UI.Show(panel))
@@ -478,7 +478,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void C15_GetRadian()
+        public void LBMathGetRadian()
         {
             Assert.Equal(Math.PI / 2, LBMath.GetRadian(90), 5);
             Assert.Equal(Math.PI, LBMath.GetRadian(180), 5);

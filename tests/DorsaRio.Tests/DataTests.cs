@@ -51,7 +51,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void D1_ConnectionRunsCalls()
+        public void ConnectionRunsCalls()
         {
             Assert.True(ConnectMySQL.CheckNetwork(ConnectMySQL.ConnectionString));
             using (ConnectMySQL c = new ConnectMySQL())
@@ -63,7 +63,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void D2_Tinh()
+        public void TinhAddUpdateDeleteExists()
         {
             Tinh a = new Tinh { IDTinh = Id("T"), TenTinh = "Hà Nội" };
             Tinh b = new Tinh { IDTinh = Id("T"), TenTinh = "Huế" };
@@ -81,7 +81,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void D3_DonVi()
+        public void DonViAddUpdateDeleteExists()
         {
             Tinh tinh = new Tinh { IDTinh = Id("T"), TenTinh = "Quảng Nam" };
             Assert.True(Tinh.Add(tinh));
@@ -99,7 +99,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void D4_KhoaHoc()
+        public void KhoaHocAddUpdateDeleteReset()
         {
             KhoaHoc a = NewKhoaHoc();
             KhoaHoc b = new KhoaHoc { IDKhoaHoc = Id("KH"), TenKhoaHoc = "Khóa C", DonVi = a.DonVi,
@@ -125,7 +125,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void D5_TaiKhoan()
+        public void TaiKhoanAddGetUpdateDelete()
         {
             TaiKhoan a = new TaiKhoan { IDTaiKhoan = Id("U"), TenTaiKhoan = "Nguyễn An", Role = ERole.Manager };
             a.EncryptPassword = TaiKhoan.GetEncryptPassword(a.IDTaiKhoan, "matkhau");
@@ -148,7 +148,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void D6_DeThi()
+        public void DeThiAddUpdateDeletePerClass()
         {
             DeThi a = new DeThi { LoaiDeThi = ELoaiDeThi.B2, SLCauHoi = 30, CauHoiMin = 1, CauHoiMax = 450 };
             DeThi b = new DeThi { LoaiDeThi = ELoaiDeThi.B2, SLCauHoi = 35, CauHoiMin = 1, CauHoiMax = 600 };
@@ -165,7 +165,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void D7_CauHoi()
+        public void CauHoiAddGetUpdateDelete()
         {
             int max = CauHoi.GetMaxSTT(ELoaiDeThi.C);
             CauHoi a = new CauHoi { LoaiDeThi = ELoaiDeThi.C, STT = max + 1, Anh = Photo, SoCauHoi = 4, CauDung = 5, GhiChu = "Biển báo" };
@@ -188,7 +188,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void D8_ThiSinh()
+        public void ThiSinhAddGetUpdateDelete()
         {
             KhoaHoc kh = NewKhoaHoc();
             ThiSinh a = NewThiSinh(kh, "Nguyễn Văn An");
@@ -236,7 +236,7 @@ namespace DorsaRio.Tests
         }
 
         [Fact]
-        public void D9_KhoaHocThiSinh()
+        public void KhoaHocThiSinhEnrolmentsAndResults()
         {
             KhoaHoc kh = NewKhoaHoc();
             KhoaHoc other = NewKhoaHoc();
