@@ -185,13 +185,13 @@ namespace CustomControls
 			public void RemoveAt(int index)
 			{
 				//Need to do this first or the mapping of index to item is lost.
-				ListViewItem ll = this[index];
+				ListViewItem item = this[index];
 
 				//Must call this method
 				base.RemoveAt(index);
 
 				//Using our own constructs
-				((ShadeListView)parent).RemovedItem(index, ll);
+				((ShadeListView)parent).RemovedItem(index, item);
 			}
 		}
 		#endregion

@@ -150,11 +150,11 @@ namespace DorsaRio.Data
 				string SpName = @"taikhoan_add";
 				MySqlParameter pID = new MySqlParameter("p_IDTaiKhoan", taikhoan.IDTaiKhoan);
 				MySqlParameter pTen = new MySqlParameter("p_TenTaiKhoan", taikhoan.TenTaiKhoan);
-				MySqlParameter pPermision = new MySqlParameter("p_Role", (int)taikhoan.Role);
+				MySqlParameter pRole = new MySqlParameter("p_Role", (int)taikhoan.Role);
                 MySqlParameter pEncryptPassword = new MySqlParameter("p_Password", taikhoan.EncryptPassword);
 				try
 				{
-					int result = conn.ExecuteNonQuery(SpName, CommandType.StoredProcedure, pID, pTen, pPermision, pEncryptPassword);
+					int result = conn.ExecuteNonQuery(SpName, CommandType.StoredProcedure, pID, pTen, pRole, pEncryptPassword);
 					return result > 0;
 				}
 				catch (Exception)
@@ -170,11 +170,11 @@ namespace DorsaRio.Data
 				string SpName = @"taikhoan_update";
 				MySqlParameter pID = new MySqlParameter("p_IDTaiKhoan", taikhoan.IDTaiKhoan);
 				MySqlParameter pTen = new MySqlParameter("p_TenTaiKhoan", taikhoan.TenTaiKhoan);
-				MySqlParameter pPermision = new MySqlParameter("p_Role", taikhoan.Role);
+				MySqlParameter pRole = new MySqlParameter("p_Role", taikhoan.Role);
 				MySqlParameter pEncryptPassword = new MySqlParameter("p_Password", taikhoan.EncryptPassword);
 				try
 				{
-					int result = conn.ExecuteNonQuery(SpName, CommandType.StoredProcedure, pID, pTen, pPermision, pEncryptPassword);
+					int result = conn.ExecuteNonQuery(SpName, CommandType.StoredProcedure, pID, pTen, pRole, pEncryptPassword);
 					return result > 0;
 				}
 				catch (Exception)
